@@ -1,0 +1,29 @@
+using System.Windows.Forms;
+using System.Drawing;
+
+namespace Yamb.GamePlay
+{
+    public class CaptionColumn : Panel
+    {
+        public CaptionColumn()
+        {
+            // ROW_TOOLTIPS is read with the same index, so it must hold at least as many entries
+            // as ROW_TITLES.
+            for (int i = 0; i < Constants.ROW_TITLES.Length; i++)
+            {
+                CaptionField caption = new CaptionField(Constants.ROW_TITLES[i]);
+                caption.Tooltip = Constants.ROW_TOOLTIPS[i];
+                // Top steps by the 18-pixel height, stacking captions without gaps; row 3 starts
+                // at 54.
+                caption.Top = i * 18;
+                caption.Height = 18;
+                caption.Width = 15;
+                caption.Font = new Font(FontFamily.GenericSansSerif, 8, FontStyle.Bold);
+                caption.ForeColor = Color.Black;
+                caption.BackColor = Color.Gray;
+                Controls.Add(caption);
+            }
+
+        }
+    }
+}

@@ -1,0 +1,137 @@
+/// <summary>
+/// Summary description for WritingAllowed.
+/// </summary>
+/// 
+
+namespace Yamb.GamePlay
+{
+    /// <summary>
+    /// Summary description for WritingAllowed.
+    /// </summary>
+    public class WriteValidation
+    {
+        public static bool Assigning;
+        public static bool AssignedCanUndo;
+        public static bool CanHand;
+        private readonly int columnNo;
+        private readonly ScoreField[] scoreFields;
+        public static ScoreField Assigned;
+        public static bool Writting;
+
+        public WriteValidation(int columnNo, ScoreColumn column)
+        {
+            this.columnNo = columnNo;
+            scoreFields = new ScoreField[Constants.FIELD_COUNT_DYNAMIC];
+            for (int i = 0; i < Constants.FIELD_COUNT_DYNAMIC; i++)
+            {
+                if (i < 6)
+                {
+                    scoreFields[i] = (ScoreField)column[i];
+                }
+                else if (i < 8)
+                {
+                    scoreFields[i] = (ScoreField)column[i + 1];
+                }
+                else
+                {
+                    scoreFields[i] = (ScoreField)column[i + 2];
+                }
+            }
+        }
+
+        private int ColumnNo
+        {
+            get
+            {
+                return this.columnNo;
+            }
+        }
+
+        public bool IsValid(ScoreField field)
+        {
+            if (field.MyValue.HasValue && null == WriteValidation.Assigned)
+            {
+                return false;
+            }
+            if (this.ColumnNo == 3)
+            {
+                if (WriteValidation.Assigning || WriteValidation.Assigned != null || WriteValidation.CanHand)
+                {
+                    return true;
+                }
+                return false;
+            }
+            else if (WriteValidation.Assigning)
+            {
+                return false;
+            }
+
+            if (columnNo == 1)
+            {
+                return true;
+            }
+            else if (2 == columnNo)
+            {
+                if (field == scoreFields[Constants.FIELD_COUNT_DYNAMIC - 1])
+                {
+                    return true;
+                }
+                int i = 0;
+                while (i < Constants.FIELD_COUNT_DYNAMIC && field != scoreFields[i])
+                {
+                    i++;
+                }
+                return scoreFields[i + 1].MyValue.HasValue;
+            }
+            else if (4 == columnNo)
+            {
+                if (field == scoreFields[5] || field == scoreFields[6])
+                {
+                    return true;
+                }
+                int i = 0;
+                while (i < Constants.FIELD_COUNT_DYNAMIC && field != scoreFields[i])
+                {
+                    i++;
+                }
+
+                if (i < 5)
+                {
+                    if (scoreFields[i + 1].MyValue.HasValue)
+                    {
+                        return true;
+                    }
+                }
+                if (i > 6)
+                {
+                    return (scoreFields[i - 1].MyValue.HasValue);
+                }
+                return false;
+            }
+            else if (0 == columnNo)
+            {
+                if (field == scoreFields[0])
+                {
+                    return true;
+                }
+                int i = 0;
+                while (i < Constants.FIELD_COUNT_DYNAMIC && field != scoreFields[i])
+                {
+                    i++;
+                }
+                return scoreFields[i - 1].MyValue.HasValue;
+            }
+            else if (5 == columnNo)
+            {
+                if (CanHand)
+                {
+                    return true;
+                }
+
+                return false;
+            }
+            return false;
+        }
+    }
+
+}

@@ -1,0 +1,84 @@
+using System.IO;
+using Yamb.GamePlay;
+using Yamb.Util;
+using System.Collections.Generic;
+
+namespace Yamb.LocalScore {
+    /// <summary>
+    /// Handles reading and writing high scores to high score file.
+    /// </summary>
+    public class HighScoreFileHandler: HighScoreHandler {
+        protected string highScoreFileName;
+
+        public HighScoreFileHandler() 
+            : base() {
+        }
+
+        /// <summary>
+        /// Adds this new high score on its appropriate place in the high scores list read from the high score file. Rewrites the high score file.
+        /// Call this method when the game is over and the player would like the main score, game score and score table to be saved in the high score file.
+        /// </summary>
+        /// <param name="simpleScore">This contains the main score and the game score data and place in the high scores.</param>
+        /// <param name="scoreTable">The score table(s).</param>
+        public void AddHighScore(SimpleScore simpleScore, ScoreTable scoreTable) {
+            // The file name depends on the game type, so the same handler reads and writes a
+            // separate file for each variant.
+            this.highScoreFileName = Constants.ScoresPath + @"\high" + gameType + ".ymb";
+            this.ReadHighScores();
+            // Insert in the appropriate place
+            bool inserted = false;
+            for (int i = 0; i < this.highScores.Count; i++) {
+                // Using <= puts a new score ahead of any equal older score, so among ties the
+                // latest game ranks higher.
+                if (this.highScores[i].Score <= simpleScore.Score) {
+                    this.highScores.Insert(i, simpleScore);
+                    inserted = true;
+                    break;
+                }
+            }
+            if (!inserted) {
+                this.highScores.Add(simpleScore);
+            }
+            // Save single score
+            SingleScoreFileHandler singleScoreFileHandler = new SingleScoreFileHandler();
+            singleScoreFileHandler.GameType = Constants.GameType;
+            // Delete redundant single scores (if there are more than 100 high scores the list is cut to 100)
+            if (this.highScores.Count > 100) {
+                singleScoreFileHandler.DeleteSingleScore(this.highScores[100]);
+                this.highScores.RemoveAt(100);
+            }
+            // The new score's single-score data is written even when the new score itself fell to
+            // position 101 and was just cut from the list.
+            singleScoreFileHandler.WriteSingleScore(simpleScore, scoreTable);
+            // Save high scores
+            this.WriteHighScores();
+        }
+
+        /// <summary>
+        /// Clears the cached list before reading, so a missing or empty file always leaves an empty
+        /// list instead of stale entries.
+        /// </summary>
+        public override List<SimpleScore> ReadHighScores() {
+            this.highScoreFileName = Constants.ScoresPath + @"\high" + gameType + ".ymb";
+            this.highScores.Clear();
+            if (!File.Exists(this.highScoreFileName)) return this.highScores;
+            using (FileStream fs = File.OpenRead(this.highScoreFileName)) {
+                // Is the file empty?
+                if (fs.Length == 0L) return this.highScores;
+                // Read the number of fields from the highscore file
+                int numberOfFields = FileHelper.ReadInt(fs);
+                // Now read that number of object fields and assign them to the corresponding SimpleScore object fields
+                this.ReadFields(fs, numberOfFields);
+            }
+            return this.highScores;
+        }
+
+        public override void WriteHighScores() {
+            // File.OpenWrite does not truncate, so a shorter list written over a longer file
+            // leaves the old trailing bytes in place.
+            using (FileStream fs = File.OpenWrite(this.highScoreFileName)) {
+                this.WriteFields(fs);
+            }
+        }
+    }
+}

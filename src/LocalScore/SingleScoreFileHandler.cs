@@ -1,0 +1,48 @@
+using System.IO;
+using Yamb.GamePlay;
+
+using Yamb.Util;
+
+namespace Yamb.LocalScore
+{
+	public class SingleScoreFileHandler : SingleScoreHandler
+    
+	{
+        protected string GetFileName(SimpleScore simpleScore)
+        {
+            string fileName;
+            fileName = Constants.ScoresPath + "\\s"
+                    + Constants.NoOfDices + "_"
+                    + Constants.NoOfColumns
+                    + string.Format("{0:yyMMddhhmmss}", simpleScore.Date);
+            return fileName;
+        }
+
+        public void DeleteSingleScore(SimpleScore simpleScore)
+		{
+            File.Delete(GetFileName(simpleScore));
+        }
+
+        public override void WriteSingleScore(SimpleScore simpleScore, ScoreTable scoreTable)
+        {
+            using (FileStream outStream = System.IO.File.OpenWrite(GetFileName(simpleScore)))
+            {
+                WriteFields(outStream, simpleScore, scoreTable);
+            }
+        }
+
+        public override ScoreTable ReadSingleScore(SimpleScore simpleScore)
+        {
+            string fileName = GetFileName(simpleScore);
+            if (!File.Exists(fileName))
+            {
+                return null;
+            }
+            using (FileStream inStream = File.OpenRead(fileName))
+            {
+                int versionNo = FileHelper.ReadInt(inStream);
+                return ReadFields(inStream, versionNo);
+			}
+		}
+    }
+}

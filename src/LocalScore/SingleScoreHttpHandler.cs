@@ -1,0 +1,67 @@
+using Yamb.GamePlay;
+using System.Net;
+using System.IO;
+using Yamb.Util;
+
+namespace Yamb.LocalScore {
+    public class SingleScoreHttpHandler : SingleScoreHandler, IResponseHandlable {
+        protected bool isRead;
+        protected ScoreTable readScoreTable;
+
+        public override ScoreTable ReadSingleScore(SimpleScore simpleScore) {
+            HttpWebRequest webRequest = CommunicationHelper.PrepareRequest(23, GameType);
+            webRequest.Headers.Add("X-ver", 1.ToString());
+            webRequest.Headers.Add("X-pl", Constants.PLATFORM);
+            webRequest.Headers.Add("X-id", (simpleScore.ScoreId).ToString());
+
+            Stream requestStream = webRequest.GetRequestStream();
+            requestStream.Close();
+
+            this.isRead = true;
+            CommunicationHelper.HandleResponse(webRequest, this);
+
+            return readScoreTable;
+        }
+
+        public override void WriteSingleScore(SimpleScore simpleScore, ScoreTable scoreTable) {
+            HttpWebRequest webRequest = CommunicationHelper.PrepareRequest(11, GameType);
+            webRequest.Headers.Add("X-ver", 1.ToString());
+            webRequest.Headers.Add("X-pl", Constants.PLATFORM);
+            Stream requestStream = webRequest.GetRequestStream();
+
+            WriteFields(requestStream, simpleScore, scoreTable);
+            requestStream.Close();
+            this.isRead = false;
+            CommunicationHelper.HandleResponse(webRequest, this);
+        }
+
+        public void HandleResponse(Stream responseStream) {
+            if (!isRead) return;
+            readScoreTable = ReadFields(responseStream, 1);
+        }
+
+        public void CheckCredentials(string username, string password) {
+            string storedUsername = Constants.Username;
+            string storedPassword = Constants.Password;
+            Constants.Username = username;
+            Constants.Password = password;
+            try {
+                GameType = "54";
+
+                HttpWebRequest webRequest = CommunicationHelper.PrepareRequest(1, GameType);
+                Stream requestStream = webRequest.GetRequestStream();
+
+                SimpleScore dummySimpleScore = new SimpleScore();
+                dummySimpleScore.Name = Constants.Username;
+
+                WriteFields(requestStream, dummySimpleScore, new ScoreTable(4));
+                requestStream.Close();
+
+                CommunicationHelper.HandleResponse(webRequest, this);
+            } finally {
+                Constants.Username = storedUsername;
+                Constants.Password = storedPassword;
+            }
+        }
+    }
+}

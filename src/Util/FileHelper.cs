@@ -1,0 +1,95 @@
+using System;
+using System.Text;
+using System.Windows.Forms;
+using System.IO;
+
+namespace Yamb.Util {
+    public class FileHelper {
+        protected static int lenInt;
+        protected static int lenDateTime;
+        protected static int lenName;
+        protected static UTF8Encoding encoding;
+
+        static FileHelper() {
+            encoding = new UTF8Encoding();
+            lenInt = System.BitConverter.GetBytes(0).Length;
+            lenDateTime = System.BitConverter.GetBytes(DateTime.Today.Ticks).Length;
+        }
+        public static void WriteName(Stream stream, string nameToWrite) {
+            byte[] bytes = encoding.GetBytes(nameToWrite);
+            int len = bytes.Length;
+            WriteByte(stream, len, false);
+            //encode
+            Encode(bytes);
+            stream.Write(bytes, 0, bytes.Length);
+        }
+        public static string ReadName(Stream stream) {
+            int len = ReadByte(stream, false);
+            byte[] bytes = new byte[len];
+            stream.Read(bytes, 0, len);
+            Decode(bytes);
+            return encoding.GetString(bytes, 0, len).Trim(); ;
+        }
+        public static int ReadInt(Stream stream) {
+            byte[] bytes = new byte[lenInt];
+            stream.Read(bytes, 0, lenInt);
+            Decode(bytes);
+            return System.BitConverter.ToInt32(bytes, 0);
+        }
+        public static void WriteInt(Stream stream, int intToWrite) {
+            byte[] bytes = System.BitConverter.GetBytes(intToWrite);
+            Encode(bytes);
+            stream.Write(bytes, 0, bytes.Length);
+        }
+        public static int ReadByte(Stream stream, bool shortened) {
+            byte[] bytes = new byte[1];
+            stream.Read(bytes, 0, 1);
+            Decode(bytes);
+            int returnValue = System.Convert.ToInt32(bytes[0]);
+            if (shortened) {
+                returnValue += 30;
+                if (returnValue == 30) {
+                    returnValue = 0;
+                }
+            }
+            return returnValue;
+        }
+        public static void WriteByte(Stream stream, int intToWrite, bool shorten) {
+            if (shorten) {
+                intToWrite -= 30;
+                if (intToWrite < 0) {
+                    intToWrite = 0;
+                }
+            }
+            byte[] bytes = new byte[1] { System.Convert.ToByte(intToWrite) };
+            //encode
+            Encode(bytes);
+            stream.Write(bytes, 0, bytes.Length);
+        }
+        public static DateTime ReadDateTime(Stream stream) {
+            byte[] bytes = new byte[lenDateTime];
+            stream.Read(bytes, 0, lenDateTime);
+            Decode(bytes);
+            return new DateTime(BitConverter.ToInt64(bytes, 0));
+        }
+        public static void WriteDateTime(Stream stream, DateTime dateTimeToWrite) {
+            byte[] bytes = System.BitConverter.GetBytes(dateTimeToWrite.Ticks);
+            Encode(bytes);
+            stream.Write(bytes, 0, bytes.Length);
+        }
+
+        public static void Encode(byte[] bytes) {
+            for (int i = 0; i < bytes.Length; i++) {
+                int b = 231 - (i * 2);
+                bytes[i] = System.Convert.ToByte(bytes[i] ^ b);
+            }
+        }
+
+        protected static void Decode(byte[] bytes) {
+            for (int i = 0; i < bytes.Length; i++) {
+                int b = 231 - (i * 2);
+                bytes[i] = System.Convert.ToByte(bytes[i] ^ b);
+            }
+        }
+    }
+}
