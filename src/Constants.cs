@@ -178,6 +178,10 @@ namespace Yamb
             {
                 AppPath = AppPath.Substring("file:\\".Length, AppPath.Length - "file:\\".Length);
             }
+            else if (AppPath.StartsWith("file:"))
+            {
+                AppPath = AppPath.Substring("file:".Length);
+            }
 
             ScoresPath = AppPath + "\\Saved";
             if (!Directory.Exists(ScoresPath))

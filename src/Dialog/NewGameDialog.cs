@@ -27,6 +27,7 @@ namespace Yamb.Dialog
 		public NewGameDialog(bool initialCall)
 		{
             InitializeComponent();
+            this.initialCall = initialCall;
 
             this.cmdOK = new Button();
             this.cmdOK.Top = 245;

@@ -12,8 +12,8 @@ namespace Yamb.LocalScore
         {
             string fileName;
             fileName = Constants.ScoresPath + "\\s"
-                    + Constants.NoOfDices + "_"
-                    + Constants.NoOfColumns
+                    + gameType.Substring(0, 1) + "_"
+                    + gameType.Substring(1)
                     + string.Format("{0:yyMMddhhmmss}", simpleScore.Date);
             return fileName;
         }

@@ -1,0 +1,111 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+using Yamb;
+using Yamb.GamePlay;
+using Yamb.Util;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Yamb.Tests
+{
+    /// <summary>
+    /// Starts YambForm as Program.Main does and plays it through its own buttons and fields.
+    /// </summary>
+    public class Game : IDisposable
+    {
+        public YambForm Form;
+
+        /// <summary>
+        /// Runs action on each tick of a timer while modal dialogs are open, until it returns true.
+        /// </summary>
+        public static void WhileModal(Func<bool> action)
+        {
+            Timer timer = new Timer();
+            timer.Interval = 50;
+            timer.Tick += (s, e) => { if (action()) timer.Stop(); };
+            timer.Start();
+        }
+
+        public static T Open<T>() where T : Form
+        {
+            return Application.OpenForms.OfType<T>().FirstOrDefault();
+        }
+
+        public static T Get<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        public static void ClearSaved()
+        {
+            foreach (string file in Directory.GetFiles(Constants.ScoresPath))
+                File.Delete(file);
+        }
+
+        public static void ResetRules()
+        {
+            WriteValidation.Assigning = false;
+            WriteValidation.Assigned = null;
+            WriteValidation.AssignedCanUndo = false;
+            WriteValidation.CanHand = false;
+            WriteValidation.Writting = false;
+        }
+
+        /// <summary>
+        /// Answers the New Game dialog with a game type and a username, and shows the game.
+        /// </summary>
+        public Game(string radioButton, string username)
+        {
+            ResetRules();
+            WhileModal(() => AnswerNewGame(radioButton, username));
+            Form = new YambForm();
+            Form.Show();
+            Application.DoEvents();
+        }
+
+        public static bool AnswerNewGame(string radioButton, string username)
+        {
+            Form dialog = Open<Yamb.Dialog.NewGameDialog>();
+            if (dialog == null) return false;
+            Get<RadioButton>(dialog, radioButton).Checked = true;
+            Get<TextBox>(dialog, "txtUsername").Text = username;
+            Get<Button>(dialog, "cmdOK").PerformClick();
+            return true;
+        }
+
+        public ScoreTable Table { get { return MainLogic.Instance.ScoreTable; } }
+        public DicePanel Dice { get { return MainLogic.Instance.DicePanel; } }
+        public Button Button(string name) { return Get<Button>(Form, name); }
+
+        public void Click(string button)
+        {
+            Button(button).PerformClick();
+            Application.DoEvents();
+        }
+
+        /// <summary>
+        /// Throws, then sets the dice to the given values.
+        /// </summary>
+        public void Throw(params int[] dice)
+        {
+            Click("cmdThrow");
+            if (dice.Length > 0)
+                dice.CopyTo(Dice.DiceValues, 0);
+        }
+
+        public void Write(int column, int row)
+        {
+            Table[column][row].PerformClick();
+            Application.DoEvents();
+        }
+
+        public void Dispose()
+        {
+            Form.Dispose();
+        }
+    }
+}
