@@ -1,6 +1,9 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 using Yamb;
+using Yamb.Dialog;
 using Yamb.Util;
 
 namespace Yamb.Tests
@@ -17,6 +20,39 @@ namespace Yamb.Tests
                 Assert.Equal(6, game.Dice.DiceValues.Length);
                 Assert.Equal("alice - Yamb", game.Form.Text);
                 Assert.Equal(YambForm.CAPTION_FIRST_THROW, game.Button("cmdThrow").Text);
+            }
+        }
+
+        [Fact]
+        public void EmptyOrOverlongNameIsRefused()
+        {
+            Game.ClearSaved();
+            Game.ResetRules();
+            Queue<string> names = new Queue<string>(new[] { "", new string('x', 21), "bob" });
+            int messages = 0;
+            Game.WhileModal(() =>
+            {
+                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                if (box != null)
+                {
+                    messages++;
+                    box.Close();
+                }
+                return names.Count == 0;
+            });
+            Game.WhileModal(() =>
+            {
+                NewGameDialog dialog = Game.Open<NewGameDialog>();
+                if (dialog == null) return false;
+                Game.Get<TextBox>(dialog, "txtUsername").Text = names.Dequeue();
+                Game.Get<Button>(dialog, "cmdOK").PerformClick();
+                return names.Count == 0;
+            });
+            using (YambForm form = new YambForm())
+            {
+                Assert.Equal(2, messages);
+                Assert.Equal("bob", Constants.Username);
+                Assert.Equal("bob - Yamb", form.Text);
             }
         }
     }

@@ -1,0 +1,133 @@
+using System.Windows.Forms;
+using Xunit;
+using Yamb;
+using Yamb.GamePlay;
+using Yamb.LocalScore;
+using Yamb.Util;
+
+namespace Yamb.Tests
+{
+    public class TurnTests
+    {
+        private static Button Die(Game game, int i)
+        {
+            return Game.Get<Button[]>(game.Dice, "dices")[i];
+        }
+
+        [Fact]
+        public void ATurnThrowsHoldsAndWrites()
+        {
+            Game.ClearSaved();
+            using (Game game = new Game("rad5dices4columns", "bob"))
+            {
+                game.Throw(1, 1, 2, 3, 4);
+                Assert.Equal(YambForm.CAPTION_SECOND_THROW, game.Button("cmdThrow").Text);
+                Die(game, 0).PerformClick();
+                Die(game, 1).PerformClick();
+                game.Throw();
+                Assert.Equal(YambForm.CAPTION_THIRD_THROW, game.Button("cmdThrow").Text);
+                Assert.Equal(1, game.Dice.DiceValues[0]);
+                Assert.Equal(1, game.Dice.DiceValues[1]);
+                Assert.Equal("1", Die(game, 0).Text);
+
+                game.Dice.DiceValues[2] = 1;
+                game.Write(0, 0);
+                Assert.Equal("3", game.Table[0][0].Text);
+                Assert.Equal("3", game.Table[0][Constants.FIELD_SUM_UP].Text);
+                Assert.Equal(3, game.Table.Score);
+                Assert.Equal(YambForm.CAPTION_FIRST_THROW, game.Button("cmdThrow").Text);
+            }
+        }
+
+        [Fact]
+        public void AssignThenWrite()
+        {
+            Game.ClearSaved();
+            using (Game game = new Game("rad5dices4columns", "bob"))
+            {
+                game.Throw(2, 2, 3, 4, 5);
+                game.Click("cmdAssign");
+                game.Write(Constants.COLUMN_ASSIGN, 1);
+                Assert.Equal("A!", game.Table[Constants.COLUMN_ASSIGN][1].Text);
+                Assert.Equal(new[] { true, true, false, false, false }, Game.Get<bool[]>(game.Dice, "held"));
+
+                game.Throw(2, 2, 2, 4, 5);
+                game.Write(Constants.COLUMN_FREE, 5);
+                Assert.Equal("", game.Table[Constants.COLUMN_FREE][5].Text);
+                Assert.True(game.Button("cmdWrite").Visible);
+                game.Click("cmdWrite");
+                Assert.Equal("6", game.Table[Constants.COLUMN_ASSIGN][1].Text);
+                Assert.Null(WriteValidation.Assigned);
+            }
+        }
+
+        [Fact]
+        public void UndoOfAWrittenResultRestoresFieldDiceAndThrows()
+        {
+            Game.ClearSaved();
+            using (Game game = new Game("rad5dices4columns", "bob"))
+            {
+                game.Throw(6, 6, 6, 1, 2);
+                Die(game, 0).PerformClick();
+                game.Throw(6, 6, 6, 6, 2);
+                game.Write(Constants.COLUMN_FREE, 5);
+                Assert.Equal("24", game.Table[Constants.COLUMN_FREE][5].Text);
+
+                game.Click("cmdUndo");
+                Assert.Equal("", game.Table[Constants.COLUMN_FREE][5].Text);
+                Assert.Equal(0, game.Table.Score);
+                Assert.Equal(new[] { 6, 6, 6, 6, 2 }, game.Dice.DiceValues);
+                Assert.True(Game.Get<bool[]>(game.Dice, "held")[0]);
+                Assert.Equal(YambForm.CAPTION_THIRD_THROW, game.Button("cmdThrow").Text);
+                game.Write(Constants.COLUMN_FREE, 4);
+                Assert.Equal("0", game.Table[Constants.COLUMN_FREE][4].Text);
+            }
+        }
+
+        [Fact]
+        public void HandOnlyRightAfterTheFirstThrow()
+        {
+            Game.ClearSaved();
+            using (Game game = new Game("rad6Dices6Columns", "bob"))
+            {
+                game.Throw(5, 5, 5, 5, 1, 2);
+                game.Throw();
+                game.Write(Constants.COLUMN_HAND, 4);
+                Assert.Equal("", game.Table[Constants.COLUMN_HAND][4].Text);
+                game.Write(Constants.COLUMN_FREE, 0);
+
+                game.Throw(5, 5, 5, 5, 1, 2);
+                game.Write(Constants.COLUMN_HAND, 4);
+                Assert.Equal("20", game.Table[Constants.COLUMN_HAND][4].Text);
+            }
+        }
+
+        [Fact]
+        public void AFullSheetEndsTheGameAndKeepsTheHighScore()
+        {
+            Game.ClearSaved();
+            using (Game game = new Game("rad5dices4columns", "bob"))
+            {
+                int[] rows = { 0, 1, 2, 3, 4, 5, 7, 8, 10, 11, 12, 13 };
+                for (int column = 0; column < 4; column++)
+                {
+                    for (int i = 0; i < rows.Length; i++)
+                    {
+                        game.Throw(1, 1, 1, 1, 1);
+                        game.Write(column, rows[column == Constants.COLUMN_UP ? rows.Length - 1 - i : i]);
+                    }
+                }
+                // Per column: ones 5, difference 0, poker 54 and yamb 65.
+                Assert.Equal("Game Ended", game.Button("cmdThrow").Text);
+                HighScoreFileHandler handler = new HighScoreFileHandler();
+                handler.GameType = "54";
+                SimpleScore score = Assert.Single(handler.ReadHighScores());
+                Assert.Equal(4 * 124, score.Score);
+                Assert.Equal("bob", score.Name);
+                SingleScoreFileHandler single = new SingleScoreFileHandler();
+                single.GameType = "54";
+                Assert.Equal(65, single.ReadSingleScore(score)[Constants.COLUMN_UP][Constants.FIELD_YAMB].MyValue);
+            }
+        }
+    }
+}
