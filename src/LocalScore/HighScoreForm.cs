@@ -187,7 +187,8 @@ namespace Yamb.LocalScore {
                         this.mainMenu1.MenuItems.Add(this.mnuNavigation);
                     }
                 }
-                else {
+                // Mono's Remove throws for an item that is not there, so it is removed only once.
+                else if (this.mainMenu1.MenuItems.Contains(this.mnuNavigation)) {
                     this.mainMenu1.MenuItems.Remove(this.mnuNavigation);
                 }
                 // The table style only applies when its MappingName equals the bound source's type

@@ -30,7 +30,7 @@ namespace Yamb.Tests
                 Assert.Equal(1, game.Dice.DiceValues[1]);
                 Assert.Equal("1", Die(game, 0).Text);
 
-                game.Dice.DiceValues[2] = 1;
+                new[] { 1, 1, 1, 5, 6 }.CopyTo(game.Dice.DiceValues, 0);
                 game.Write(0, 0);
                 Assert.Equal("3", game.Table[0][0].Text);
                 Assert.Equal("3", game.Table[0][Constants.FIELD_SUM_UP].Text);
