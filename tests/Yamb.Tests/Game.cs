@@ -58,21 +58,26 @@ namespace Yamb.Tests
         /// <summary>
         /// Answers the New Game dialog with a game type and a username, and shows the game.
         /// </summary>
-        public Game(string radioButton, string username)
+        public Game(string radioButton, string username, string password = null)
         {
             ResetRules();
-            WhileModal(() => AnswerNewGame(radioButton, username));
+            WhileModal(() => AnswerNewGame(radioButton, username, password));
             Form = new YambForm();
             Form.Show();
             Application.DoEvents();
         }
 
-        public static bool AnswerNewGame(string radioButton, string username)
+        /// <summary>
+        /// With a password, it logs in to the server.
+        /// </summary>
+        public static bool AnswerNewGame(string radioButton, string username, string password = null)
         {
             Form dialog = Open<Yamb.Dialog.NewGameDialog>();
             if (dialog == null) return false;
             Get<RadioButton>(dialog, radioButton).Checked = true;
             Get<TextBox>(dialog, "txtUsername").Text = username;
+            Get<CheckBox>(dialog, "chkLoginUsingYambAccount").Checked = password != null;
+            Get<TextBox>(dialog, "txtPassword").Text = password ?? "";
             Get<Button>(dialog, "cmdOK").PerformClick();
             return true;
         }
@@ -101,6 +106,26 @@ namespace Yamb.Tests
         {
             Table[column][row].PerformClick();
             Application.DoEvents();
+        }
+
+        /// <summary>
+        /// Fills a 4-column sheet with five ones in every field, each column in its order; before
+        /// the last field, beforeLast runs. The score is 4 * 124: per column ones 5, difference 0,
+        /// poker 54 and yamb 65.
+        /// </summary>
+        public void FillSheet(Action beforeLast)
+        {
+            int[] rows = { 0, 1, 2, 3, 4, 5, 7, 8, 10, 11, 12, 13 };
+            for (int column = 0; column < 4; column++)
+            {
+                for (int i = 0; i < rows.Length; i++)
+                {
+                    if (column == 3 && i == rows.Length - 1 && beforeLast != null)
+                        beforeLast();
+                    Throw(1, 1, 1, 1, 1);
+                    Write(column, rows[column == Constants.COLUMN_UP ? rows.Length - 1 - i : i]);
+                }
+            }
         }
 
         public void Dispose()

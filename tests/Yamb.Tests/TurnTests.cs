@@ -108,16 +108,7 @@ namespace Yamb.Tests
             Game.ClearSaved();
             using (Game game = new Game("rad5dices4columns", "bob"))
             {
-                int[] rows = { 0, 1, 2, 3, 4, 5, 7, 8, 10, 11, 12, 13 };
-                for (int column = 0; column < 4; column++)
-                {
-                    for (int i = 0; i < rows.Length; i++)
-                    {
-                        game.Throw(1, 1, 1, 1, 1);
-                        game.Write(column, rows[column == Constants.COLUMN_UP ? rows.Length - 1 - i : i]);
-                    }
-                }
-                // Per column: ones 5, difference 0, poker 54 and yamb 65.
+                game.FillSheet(null);
                 Assert.Equal("Game Ended", game.Button("cmdThrow").Text);
                 HighScoreFileHandler handler = new HighScoreFileHandler();
                 handler.GameType = "54";
