@@ -174,6 +174,8 @@ namespace Yamb.LocalScore {
             this.highScoreHandler.SortAscending = this.sortAscending;
             try {
                 List<SimpleScore> scores = this.highScoreHandler.ReadHighScores();
+                // Under Mono the grid keeps an earlier empty list's zero rows unless it is unbound first.
+                this.grdHighScores.DataSource = null;
                 this.grdHighScores.DataSource = scores;
                 this.mnuMonthlyScores.Enabled = this.mnuServerScores.Checked;
                 if (this.mnuServerScores.Checked) {

@@ -113,7 +113,9 @@ namespace Yamb.Tests
             });
             using (HighScoreForm form = new HighScoreForm())
             {
+                form.Show();
                 Game.Get<MenuItem>(form, "mnu5Dices4Columns").PerformClick();
+                Assert.Equal(1, Game.Get<DataGrid>(form, "grdHighScores").VisibleRowCount);
                 typeof(HighScoreForm).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance, null, Type.EmptyTypes, null).Invoke(form, null);
             }
             Assert.StartsWith("me - 77 - ", title);
