@@ -30,6 +30,26 @@ namespace Yamb.Tests
             timer.Start();
         }
 
+        public static int MessageBoxesClosed;
+
+        /// <summary>
+        /// Closes and counts the message boxes that open until done returns true.
+        /// </summary>
+        public static void CloseMessageBoxes(Func<bool> done)
+        {
+            MessageBoxesClosed = 0;
+            WhileModal(() =>
+            {
+                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                if (box != null)
+                {
+                    MessageBoxesClosed++;
+                    box.Close();
+                }
+                return done();
+            });
+        }
+
         public static T Open<T>() where T : Form
         {
             return Application.OpenForms.OfType<T>().FirstOrDefault();

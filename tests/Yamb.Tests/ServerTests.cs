@@ -56,22 +56,12 @@ namespace Yamb.Tests
             Game.ResetRules();
             Constants.Username = "";
             Queue<string> passwords = new Queue<string>(new[] { "wrong", "secret" });
-            int messages = 0;
-            Game.WhileModal(() =>
-            {
-                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
-                if (box != null)
-                {
-                    messages++;
-                    box.Close();
-                }
-                return passwords.Count == 0;
-            });
+            Game.CloseMessageBoxes(() => passwords.Count == 0);
             Game.WhileModal(() => Game.Open<NewGameDialog>() != null
                 && Game.AnswerNewGame("rad5dices4columns", "player", passwords.Dequeue()) && passwords.Count == 0);
             using (new YambForm())
             {
-                Assert.Equal(1, messages);
+                Assert.Equal(1, Game.MessageBoxesClosed);
                 Assert.True(Constants.LoginToServer);
                 Assert.Equal("secret", Constants.Password);
             }

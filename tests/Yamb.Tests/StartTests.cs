@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
-using System.Windows.Forms;
 using Xunit;
 using Yamb;
 using Yamb.Dialog;
@@ -29,28 +27,12 @@ namespace Yamb.Tests
             Game.ClearSaved();
             Game.ResetRules();
             Queue<string> names = new Queue<string>(new[] { "", new string('x', 21), "bob" });
-            int messages = 0;
-            Game.WhileModal(() =>
-            {
-                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
-                if (box != null)
-                {
-                    messages++;
-                    box.Close();
-                }
-                return names.Count == 0;
-            });
-            Game.WhileModal(() =>
-            {
-                NewGameDialog dialog = Game.Open<NewGameDialog>();
-                if (dialog == null) return false;
-                Game.Get<TextBox>(dialog, "txtUsername").Text = names.Dequeue();
-                Game.Get<Button>(dialog, "cmdOK").PerformClick();
-                return names.Count == 0;
-            });
+            Game.CloseMessageBoxes(() => names.Count == 0);
+            Game.WhileModal(() => Game.Open<NewGameDialog>() != null
+                && Game.AnswerNewGame("rad5dices4columns", names.Dequeue()) && names.Count == 0);
             using (YambForm form = new YambForm())
             {
-                Assert.Equal(2, messages);
+                Assert.Equal(2, Game.MessageBoxesClosed);
                 Assert.Equal("bob", Constants.Username);
                 Assert.Equal("bob - Yamb", form.Text);
             }
