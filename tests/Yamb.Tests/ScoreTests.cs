@@ -82,12 +82,16 @@ namespace Yamb.Tests
             Assert.DoesNotContain(scores, s => s.Score == 10);
             Assert.Equal(100, Directory.GetFiles(Constants.ScoresPath, "s5_4*").Length);
 
+            bool read = false;
+            Game.CloseMessageBoxes(() => read);
             using (HighScoreForm form = new HighScoreForm())
             {
                 Game.Get<MenuItem>(form, "mnuMyScoresOnly").PerformClick();
+                read = true;
                 List<SimpleScore> mine = (List<SimpleScore>)Game.Get<DataGrid>(form, "grdHighScores").DataSource;
                 Assert.Equal(new[] { 500, 150 }, mine.Select(s => s.Score));
             }
+            Assert.Equal(0, Game.MessageBoxesClosed);
         }
 
         [Fact]
