@@ -362,6 +362,9 @@ namespace Yamb
             }
             else
             {
+                // As a turn's Reset does, so that a Throw that filled the last field keeps this
+                // caption.
+                Throwing = 0;
                 cmdThrow.Text = "Game Ended";
                 cmdThrow.Enabled = false;
                 cmdUndo.Enabled = false;

@@ -130,8 +130,9 @@ namespace Yamb.Tests
 
         /// <summary>
         /// Fills a 4-column sheet with five ones in every field, each column in its order; before
-        /// the last field, beforeLast runs. The score is 4 * 124: per column ones 5, difference 0,
-        /// poker 54 and yamb 65.
+        /// the last field, beforeLast runs. The last field is assigned after the first throw and
+        /// filled by the third, all dice held. The score is 4 * 124: per column ones 5, difference
+        /// 0, poker 54 and yamb 65.
         /// </summary>
         public void FillSheet(Action beforeLast)
         {
@@ -140,12 +141,19 @@ namespace Yamb.Tests
             {
                 for (int i = 0; i < rows.Length; i++)
                 {
-                    if (column == 3 && i == rows.Length - 1 && beforeLast != null)
+                    bool last = column == 3 && i == rows.Length - 1;
+                    if (last && beforeLast != null)
                         beforeLast();
                     Throw(1, 1, 1, 1, 1);
+                    if (last)
+                        Click("cmdAssign");
                     Write(column, rows[column == Constants.COLUMN_UP ? rows.Length - 1 - i : i]);
                 }
             }
+            foreach (Button die in Get<Button[]>(Dice, "dices"))
+                die.PerformClick();
+            Throw();
+            Throw();
         }
 
         public void Dispose()
