@@ -31,7 +31,11 @@ namespace Yamb.LocalScore
                 {
                     scoreTable.IsPopup = true;
                     scoreTable.Enabled = false;
-                    scoreTable.CalcSums();
+                    // Each sum field calculates its figures and refreshes its displays.
+                    for (int j = 0; j < scoreTable.NoOfColumns; j++)
+                        foreach (ScoreOrSumField field in scoreTable[j].Fields)
+                            if (field is SumField)
+                                ((SumField)field).CalcSum();
                     Controls.Add(scoreTable);
                 }
             }

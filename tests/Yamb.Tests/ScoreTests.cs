@@ -125,6 +125,9 @@ namespace Yamb.Tests
             Assert.StartsWith("me - 77 - ", title);
             Assert.Equal(4, shown.NoOfColumns);
             Assert.Equal(77, shown[0][Constants.FIELD_YAMB].MyValue);
+            // As the game shows this sheet: 77 of the filled yamb row's 90, and 2168 - 90 + 77
+            // still reachable.
+            Assert.Equal("85% / 2155", Game.Get<Label>(Game.Get<CurScore[]>(shown, "curScore")[3], "lblPercentage").Text);
         }
     }
 }
