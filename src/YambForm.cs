@@ -169,6 +169,12 @@ namespace Yamb
 
 			// Reset to 0 so that MoveToNext advances to player 1 and calls Reset for that table.
 			nextPlayer = 0;
+			// The old game's turn ends here, so no field stays assigned and Assign takes the
+			// second button's place.
+			WriteValidation.Assigned = null;
+			WriteValidation.Assigning = false;
+			WriteValidation.AssignedCanUndo = false;
+			ShowSecondButton(cmdAssign);
 			MoveToNext();
 			MainLogic.Instance.ScoreTable = scoreTables[0];
 

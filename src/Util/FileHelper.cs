@@ -57,9 +57,10 @@ namespace Yamb.Util {
         public static void WriteByte(Stream stream, int intToWrite, bool shorten) {
             if (shorten) {
                 intToWrite -= 30;
-                if (intToWrite < 0) {
-                    intToWrite = 0;
-                }
+            }
+            // A sum can be negative (a difference with max below min); readers work sums out again.
+            if (intToWrite < 0) {
+                intToWrite = 0;
             }
             byte[] bytes = new byte[1] { System.Convert.ToByte(intToWrite) };
             //encode

@@ -132,9 +132,9 @@ namespace Yamb.Tests
         /// Fills a 4-column sheet with five ones in every field, each column in its order; before
         /// the last field, beforeLast runs. The last field is assigned after the first throw and
         /// filled by the third, all dice held. The score is 4 * 124: per column ones 5, difference
-        /// 0, poker 54 and yamb 65.
+        /// 0, poker 54 and yamb 65. The Down column's Min is thrown with downMin on every die.
         /// </summary>
-        public void FillSheet(Action beforeLast)
+        public void FillSheet(Action beforeLast, int downMin = 1)
         {
             int[] rows = { 0, 1, 2, 3, 4, 5, 7, 8, 10, 11, 12, 13 };
             for (int column = 0; column < 4; column++)
@@ -144,10 +144,12 @@ namespace Yamb.Tests
                     bool last = column == 3 && i == rows.Length - 1;
                     if (last && beforeLast != null)
                         beforeLast();
-                    Throw(1, 1, 1, 1, 1);
+                    int row = rows[column == Constants.COLUMN_UP ? rows.Length - 1 - i : i];
+                    int die = column == Constants.COLUMN_DOWN && row == Constants.FIELD_MIN ? downMin : 1;
+                    Throw(die, die, die, die, die);
                     if (last)
                         Click("cmdAssign");
-                    Write(column, rows[column == Constants.COLUMN_UP ? rows.Length - 1 - i : i]);
+                    Write(column, row);
                 }
             }
             foreach (Button die in Get<Button[]>(Dice, "dices"))

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 using Yamb;
@@ -103,21 +104,59 @@ namespace Yamb.Tests
         }
 
         [Fact]
+        public void NewGameDuringATurnStartsWithoutTheOldTurn()
+        {
+            Game.ClearSaved();
+            using (Game game = new Game("rad5dices4columns", "bob"))
+            {
+                ContextMenu menu = new ContextMenu();
+                new YambMenu(menu);
+                System.Action newGame = () =>
+                {
+                    Game.WhileModal(() => Game.AnswerNewGame("rad5dices4columns", "bob"));
+                    menu.MenuItems[0].PerformClick();
+                    Assert.True(game.Button("cmdAssign").Visible);
+                    Assert.False(game.Button("cmdUndo").Visible);
+                };
+
+                game.Throw(1, 1, 1, 1, 1);
+                game.Write(Constants.COLUMN_DOWN, 0);
+                newGame();
+
+                game.Throw();
+                game.Click("cmdAssign");
+                game.Write(Constants.COLUMN_ASSIGN, Constants.FIELD_YAMB);
+                newGame();
+
+                game.Throw();
+                game.Throw();
+                game.Throw(1, 1, 1, 1, 1);
+                game.Write(Constants.COLUMN_FREE, 0);
+                Assert.Equal("5", game.Table[Constants.COLUMN_FREE][0].Text);
+            }
+        }
+
+        [Fact]
         public void AFullSheetEndsTheGameAndKeepsTheHighScore()
         {
             Game.ClearSaved();
             using (Game game = new Game("rad5dices4columns", "bob"))
             {
-                game.FillSheet(null);
+                // Down's Max 5 below its Min 10, with ones 5: a difference of (5 - 10) * 5.
+                game.FillSheet(null, 2);
                 Assert.Equal("Game Ended", game.Button("cmdThrow").Text);
                 HighScoreFileHandler handler = new HighScoreFileHandler();
                 handler.GameType = "54";
                 SimpleScore score = Assert.Single(handler.ReadHighScores());
-                Assert.Equal(4 * 124, score.Score);
+                Assert.Equal(4 * 124 - 25, score.Score);
                 Assert.Equal("bob", score.Name);
-                SingleScoreFileHandler single = new SingleScoreFileHandler();
-                single.GameType = "54";
-                Assert.Equal(65, single.ReadSingleScore(score)[Constants.COLUMN_UP][Constants.FIELD_YAMB].MyValue);
+                using (SingleScoreForm details = new SingleScoreForm(score, false, "54"))
+                {
+                    ScoreTable shown = details.Controls.OfType<ScoreTable>().Single();
+                    Assert.Equal(-25, shown[Constants.COLUMN_DOWN][Constants.FIELD_DIFF].MyValue);
+                    Assert.Equal(65, shown[Constants.COLUMN_UP][Constants.FIELD_YAMB].MyValue);
+                    Assert.Equal(score.Score, shown.Score);
+                }
             }
         }
     }
