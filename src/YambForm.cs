@@ -151,12 +151,17 @@ namespace Yamb
 		public void Restart()
 		{
             if(dicePanel!=null)
+            {
                 Controls.Remove(dicePanel);
+                dicePanel.Dispose();
+            }
 			dicePanel = new DicePanel(Constants.NoOfDices);
             MainLogic.Instance.DicePanel = dicePanel;
             Controls.Add(dicePanel);
             dicePanel.Top = 313;
 
+            foreach (ScoreTable oldScoreTable in scoreTables)
+                oldScoreTable.Dispose();
             scoreTables.Clear();
             scorePanel.Controls.Clear();
 
@@ -419,6 +424,7 @@ namespace Yamb
 								retry = retypePasswordDialog.Retry;
 								if(retry)
 									Constants.Password = retypePasswordDialog.Password;
+								retypePasswordDialog.Dispose();
 							}
 
 							else

@@ -28,6 +28,8 @@ namespace Yamb.Controls {
                 textToDraw = grid[rowNum, colNo].ToString();
             }
             g.DrawString(textToDraw, font, myForeBrush, bounds.X, bounds.Y);
+            font.Dispose();
+            myForeBrush.Dispose();
         }
     }
 }

@@ -26,6 +26,7 @@ namespace Yamb.GamePlay
 		private Panel pnlPercentages;
         protected bool isPopup;
         private Button cmdContextMenu;
+        private ContextMenu mnu;
 
 		public ScoreTable(int noOfColumns)
 		{
@@ -148,7 +149,10 @@ namespace Yamb.GamePlay
         {
             Button btn = (Button)sender;
 
-            ContextMenu mnu = new ContextMenu();
+            // The menu stays until the next one replaces it, as its item's click may come after Show returns.
+            if (mnu != null)
+                mnu.Dispose();
+            mnu = new ContextMenu();
             YambMenu menu = new YambMenu(mnu);
             mnu.Show(this, new Point(pnlPercentages.Left, btn.Bottom));
         }

@@ -37,11 +37,13 @@ namespace Yamb.GamePlay {
             HelpDialog helpForm = new HelpDialog();
             helpForm.Size = new System.Drawing.Size(600, 800);
             helpForm.ShowDialog();
+            helpForm.Dispose();
         }
 
         private void cmdAbout_Click(object sender, EventArgs e) {
             AboutDialog aboutForm = new AboutDialog();
             aboutForm.ShowDialog();
+            aboutForm.Dispose();
         }
 
         private void cmdLocalHighScores_Click(object sender, EventArgs e) {
@@ -49,6 +51,7 @@ namespace Yamb.GamePlay {
             HighScoreForm highScoreForm = new HighScoreForm();
             Cursor.Current = System.Windows.Forms.Cursors.Default;
             highScoreForm.ShowDialog();
+            highScoreForm.Dispose();
         }
 
         private void cmdExit_Click(object sender, EventArgs e) {
@@ -59,6 +62,7 @@ namespace Yamb.GamePlay {
             NewGameDialog newForm = new NewGameDialog(false);
             newForm.ControlBox = false;
             newForm.ShowDialog();
+            newForm.Dispose();
         }
     }
 }

@@ -47,9 +47,9 @@ namespace Yamb.LocalScore {
                 singleScoreFileHandler.DeleteSingleScore(this.highScores[100]);
                 this.highScores.RemoveAt(100);
             }
-            // The new score's single-score data is written even when the new score itself fell to
-            // position 101 and was just cut from the list.
-            singleScoreFileHandler.WriteSingleScore(simpleScore, scoreTable);
+            // The new score's single-score data is written only while the score stays in the list.
+            if (this.highScores.Contains(simpleScore))
+                singleScoreFileHandler.WriteSingleScore(simpleScore, scoreTable);
             // Save high scores
             this.WriteHighScores();
         }
@@ -74,9 +74,8 @@ namespace Yamb.LocalScore {
         }
 
         public override void WriteHighScores() {
-            // File.OpenWrite does not truncate, so a shorter list written over a longer file
-            // leaves the old trailing bytes in place.
-            using (FileStream fs = File.OpenWrite(this.highScoreFileName)) {
+            // File.Create truncates, so a shorter list written over a longer file leaves no old bytes.
+            using (FileStream fs = File.Create(this.highScoreFileName)) {
                 this.WriteFields(fs);
             }
         }

@@ -139,6 +139,7 @@ namespace Yamb.LocalScore {
                 // click.
                 this.highScoreHandler.MyInHighScores = 0;
                 singleScoreForm.ShowDialog();
+                singleScoreForm.Dispose();
             }
             if (this.mnuShowInHighScores.Checked) {
                 Cursor.Current = Cursors.WaitCursor;

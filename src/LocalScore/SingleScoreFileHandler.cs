@@ -25,7 +25,7 @@ namespace Yamb.LocalScore
 
         public override void WriteSingleScore(SimpleScore simpleScore, ScoreTable scoreTable)
         {
-            using (FileStream outStream = System.IO.File.OpenWrite(GetFileName(simpleScore)))
+            using (FileStream outStream = System.IO.File.Create(GetFileName(simpleScore)))
             {
                 WriteFields(outStream, simpleScore, scoreTable);
             }

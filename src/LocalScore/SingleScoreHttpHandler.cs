@@ -57,6 +57,7 @@ namespace Yamb.LocalScore {
                 WriteFields(requestStream, dummySimpleScore, new ScoreTable(4));
                 requestStream.Close();
 
+                this.isRead = false;
                 CommunicationHelper.HandleResponse(webRequest, this);
             } finally {
                 Constants.Username = storedUsername;

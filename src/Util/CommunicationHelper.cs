@@ -50,12 +50,15 @@ namespace Yamb.Util
 
 
                                 byte[] buffer = new byte[1024];
+                                // A character split between two reads is kept by the decoder until its rest comes.
+                                Decoder decoder = Encoding.UTF8.GetDecoder();
+                                char[] chars = new char[buffer.Length];
                                 int nBytesRead = 0;
                                 do
                                 {
                                     nBytesRead = nBytesRead = reader.Read(buffer, 0, buffer.Length);
-                                    myStringBuilder.Append(Encoding.UTF8.GetString(buffer, 0, nBytesRead));
-                                } while (nBytesRead > 0 && nBytesRead == buffer.Length);
+                                    myStringBuilder.Append(chars, 0, decoder.GetChars(buffer, 0, nBytesRead, chars, 0));
+                                } while (nBytesRead > 0);
                                 responseFetchException = myStringBuilder.ToString();
                             }
 

@@ -26,13 +26,13 @@ namespace Yamb.Util {
         public static string ReadName(Stream stream) {
             int len = ReadByte(stream, false);
             byte[] bytes = new byte[len];
-            stream.Read(bytes, 0, len);
+            ReadBytes(stream, bytes);
             Decode(bytes);
             return encoding.GetString(bytes, 0, len).Trim(); ;
         }
         public static int ReadInt(Stream stream) {
             byte[] bytes = new byte[lenInt];
-            stream.Read(bytes, 0, lenInt);
+            ReadBytes(stream, bytes);
             Decode(bytes);
             return System.BitConverter.ToInt32(bytes, 0);
         }
@@ -69,7 +69,7 @@ namespace Yamb.Util {
         }
         public static DateTime ReadDateTime(Stream stream) {
             byte[] bytes = new byte[lenDateTime];
-            stream.Read(bytes, 0, lenDateTime);
+            ReadBytes(stream, bytes);
             Decode(bytes);
             return new DateTime(BitConverter.ToInt64(bytes, 0));
         }
@@ -77,6 +77,15 @@ namespace Yamb.Util {
             byte[] bytes = System.BitConverter.GetBytes(dateTimeToWrite.Ticks);
             Encode(bytes);
             stream.Write(bytes, 0, bytes.Length);
+        }
+
+        // A network stream may give fewer bytes than asked for in one Read, so it is read until
+        // all have come or the stream ends.
+        protected static void ReadBytes(Stream stream, byte[] bytes) {
+            int read = 0, count;
+            while (read < bytes.Length && (count = stream.Read(bytes, read, bytes.Length - read)) > 0) {
+                read += count;
+            }
         }
 
         public static void Encode(byte[] bytes) {
