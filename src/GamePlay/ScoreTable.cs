@@ -161,8 +161,11 @@ namespace Yamb.GamePlay
 
 		public void CalcSums()
 		{
-			 for(int i=0; i<curScore.Length; i++)
-				 curScore[i].CalcSum();
+			// Each sum field calculates its figures and refreshes its displays, all four among them.
+			foreach(ScoreColumn column in columns)
+				foreach(ScoreOrSumField field in column.Fields)
+					if(field is SumField)
+						((SumField)field).CalcSum();
 		}
 
 

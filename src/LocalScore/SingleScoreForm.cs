@@ -31,11 +31,7 @@ namespace Yamb.LocalScore
                 {
                     scoreTable.IsPopup = true;
                     scoreTable.Enabled = false;
-                    // Each sum field calculates its figures and refreshes its displays.
-                    for (int j = 0; j < scoreTable.NoOfColumns; j++)
-                        foreach (ScoreOrSumField field in scoreTable[j].Fields)
-                            if (field is SumField)
-                                ((SumField)field).CalcSum();
+                    scoreTable.CalcSums();
                     Controls.Add(scoreTable);
                 }
             }
