@@ -8,8 +8,9 @@ namespace Yamb.LocalScore {
     public class HighScoreHttpHandler : HighScoreHandler, IResponseHandlable {
         public override List<SimpleScore> ReadHighScores() {
             highScores = new List<SimpleScore>();
-            HttpWebRequest webRequest = CommunicationHelper.PrepareRequest(myInHighScores > 0 ? 24 :
-                (myScoresOnly ? 22 : 21), gameType);
+            HttpWebRequest webRequest = CommunicationHelper.PrepareRequest(
+                myInHighScores > 0 ? Constants.OP_GET_MY_IN_HIGH_SCORES :
+                (myScoresOnly ? Constants.OP_GET_MY_HIGH_SCORES : Constants.OP_GET_HIGH_SCORES), gameType);
             webRequest.Headers.Add("X-ver", 1.ToString());
             webRequest.Headers.Add("X-pl", Constants.PLATFORM);
             webRequest.Headers.Add("X-pg", PageNumber.ToString());

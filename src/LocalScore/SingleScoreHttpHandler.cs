@@ -9,7 +9,7 @@ namespace Yamb.LocalScore {
         protected ScoreTable readScoreTable;
 
         public override ScoreTable ReadSingleScore(SimpleScore simpleScore) {
-            HttpWebRequest webRequest = CommunicationHelper.PrepareRequest(23, GameType);
+            HttpWebRequest webRequest = CommunicationHelper.PrepareRequest(Constants.OP_GET_SINGLE_SCORE, GameType);
             webRequest.Headers.Add("X-ver", 1.ToString());
             webRequest.Headers.Add("X-pl", Constants.PLATFORM);
             webRequest.Headers.Add("X-id", (simpleScore.ScoreId).ToString());
@@ -24,7 +24,7 @@ namespace Yamb.LocalScore {
         }
 
         public override void WriteSingleScore(SimpleScore simpleScore, ScoreTable scoreTable) {
-            HttpWebRequest webRequest = CommunicationHelper.PrepareRequest(11, GameType);
+            HttpWebRequest webRequest = CommunicationHelper.PrepareRequest(Constants.OP_SINGLE_SCORE_SUBMIT, GameType);
             webRequest.Headers.Add("X-ver", 1.ToString());
             webRequest.Headers.Add("X-pl", Constants.PLATFORM);
             Stream requestStream = webRequest.GetRequestStream();
@@ -48,7 +48,7 @@ namespace Yamb.LocalScore {
             try {
                 GameType = "54";
 
-                HttpWebRequest webRequest = CommunicationHelper.PrepareRequest(1, GameType);
+                HttpWebRequest webRequest = CommunicationHelper.PrepareRequest(Constants.OP_CHECK_CREDENTIALS, GameType);
                 Stream requestStream = webRequest.GetRequestStream();
 
                 SimpleScore dummySimpleScore = new SimpleScore();
