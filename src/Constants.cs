@@ -11,7 +11,7 @@ namespace Yamb
     {
         public static int NoOfColumns = 4;
         public static int NoOfDices = 6;
-        public static int NoOfPayers = 1;
+        public static int NoOfPlayers = 1;
 
         public const int COLUMN_DOWN = 0;
         public const int COLUMN_FREE = 1;
@@ -113,7 +113,7 @@ namespace Yamb
         public const int MAX_NAME_LENGTH = 20;
         public const int MAX_LOCAL_HIGH_SCORES = 100;
         public const int HIGH_SCORE_PAGE_SIZE = 10;
-        public const int FILE_VERSION_SETTINS = 1;
+        public const int FILE_VERSION_SETTINGS = 1;
         public const int FILE_VERSION_HIGH_SCORE = 1;
         public const int FILE_VERSION_SINGLE_SCORE = 1;
         public const string HOMEPAGE = "http://www.dicegame.example/yamb";

@@ -165,7 +165,7 @@ namespace Yamb
             scoreTables.Clear();
             scorePanel.Controls.Clear();
 
-            for (int i = 0; i < Constants.NoOfPayers; i++)
+            for (int i = 0; i < Constants.NoOfPlayers; i++)
             {
                 ScoreTable scoreTable = new ScoreTable(Constants.NoOfColumns);
                 scoreTables.Add(scoreTable);
@@ -303,7 +303,7 @@ namespace Yamb
 			if(WriteValidation.Assigned == null)
 			{
 				if(button)
-					WriteValidation.Writting = true; 
+					WriteValidation.Writing = true; 
 				WriteValidation.CanHand = false;
 				scoreTables[nextPlayer-1].Enabled = true;
 			}
@@ -357,9 +357,9 @@ namespace Yamb
         {
             bool Done = false;
 			nextPlayer++;
-			if(nextPlayer>Constants.NoOfPayers)
+			if(nextPlayer>Constants.NoOfPlayers)
             {
-                // nextPlayer is now NoOfPayers + 1, so nextPlayer - 2 is the last player's table.
+                // nextPlayer is now NoOfPlayers + 1, so nextPlayer - 2 is the last player's table.
                 // The game ends only when that table is full; otherwise play wraps to player 1.
                 if (scoreTables[nextPlayer - 2].PlayerEnded)
                     Done = true;
@@ -441,9 +441,9 @@ namespace Yamb
 
 		public void MoveToPrev()
 		{
-			// Wraps the one-based index backwards, so player 1 goes back to player NoOfPayers.
+			// Wraps the one-based index backwards, so player 1 goes back to player NoOfPlayers.
 			if(--nextPlayer == 0)
-				nextPlayer = Constants.NoOfPayers;
+				nextPlayer = Constants.NoOfPlayers;
 		}
 
 		// Form overrides dispose to clean up the component list.
@@ -508,7 +508,7 @@ namespace Yamb
 			{
 				dicePanel.DoUndo();
 				MoveToPrev();
-				for (int i = 0; i < Constants.NoOfPayers; i++)
+				for (int i = 0; i < Constants.NoOfPlayers; i++)
 					scoreTables[i].Enabled = false;
 				scoreTables[nextPlayer-1].Enabled = true;
 			}

@@ -68,7 +68,7 @@ namespace Yamb.GamePlay {
                     if (MySumField2 != null) {
                         MySumField2.CalcSum();
                     }
-                    WriteValidation.Writting = false;
+                    WriteValidation.Writing = false;
                     WriteValidation.AssignedCanUndo = false;
                     WriteValidation.Assigned = null;
                     MainLogic.Instance.YambForm.MoveToNext();
@@ -85,7 +85,7 @@ namespace Yamb.GamePlay {
             if (MySumField2 != null) {
                 MySumField2.CalcSum();
             }
-            WriteValidation.Writting = false;
+            WriteValidation.Writing = false;
             if (WriteValidation.AssignedCanUndo) {
                 WriteValidation.Assigned = null;
                 WriteValidation.AssignedCanUndo = false;

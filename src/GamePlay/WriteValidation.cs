@@ -16,7 +16,7 @@ namespace Yamb.GamePlay
         private readonly int columnNo;
         private readonly ScoreField[] scoreFields;
         public static ScoreField Assigned;
-        public static bool Writting;
+        public static bool Writing;
 
         public WriteValidation(int columnNo, ScoreColumn column)
         {

@@ -20,7 +20,7 @@ namespace Yamb.Util
             }
             using (FileStream fs = File.OpenRead(FileName))
             {
-                if (FileHelper.ReadInt(fs) != Constants.FILE_VERSION_SETTINS)
+                if (FileHelper.ReadInt(fs) != Constants.FILE_VERSION_SETTINGS)
                 {
                     return;
                 }
@@ -36,7 +36,7 @@ namespace Yamb.Util
         {
             using (FileStream fs = File.Create(FileName))
             {
-                FileHelper.WriteInt(fs, Constants.FILE_VERSION_SETTINS);
+                FileHelper.WriteInt(fs, Constants.FILE_VERSION_SETTINGS);
                 FileHelper.WriteInt(fs, Constants.NoOfDices);
                 FileHelper.WriteInt(fs, Constants.NoOfColumns);
                 FileHelper.WriteInt(fs, Constants.LoginToServer ? 1 : 0);

@@ -72,7 +72,7 @@ namespace Yamb.Tests
             WriteValidation.Assigned = null;
             WriteValidation.AssignedCanUndo = false;
             WriteValidation.CanHand = false;
-            WriteValidation.Writting = false;
+            WriteValidation.Writing = false;
         }
 
         /// <summary>
