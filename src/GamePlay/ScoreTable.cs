@@ -48,15 +48,15 @@ namespace Yamb.GamePlay
 
 			for(int i=0; i<noOfColumns; i++)
 			{
-				ScoreColumn columnValidation = new ScoreColumn(i, curScore);
-				columns.Add(columnValidation);
+				ScoreColumn column = new ScoreColumn(i, curScore);
+				columns.Add(column);
 
 				// Each column is 30 pixels wide, after the 15-pixel caption column. The
 				// percentages panel starts right after the last column.
-				columnValidation.Left = i * 30 + 15;
-				columnValidation.Width = 30;
+				column.Left = i * 30 + 15;
+				column.Width = 30;
 
-				Controls.Add(columnValidation);
+				Controls.Add(column);
 			}
 
             BackColor = Color.LightBlue;

@@ -1,12 +1,12 @@
 /// <summary>
-/// Summary description for WritingAllowed.
+/// Summary description for WriteValidation.
 /// </summary>
 /// 
 
 namespace Yamb.GamePlay
 {
     /// <summary>
-    /// Summary description for WritingAllowed.
+    /// Summary description for WriteValidation.
     /// </summary>
     public class WriteValidation
     {

@@ -65,10 +65,10 @@ namespace Yamb.LocalScore {
             using (FileStream fs = File.OpenRead(this.highScoreFileName)) {
                 // Is the file empty?
                 if (fs.Length == 0L) return this.highScores;
-                // Read the number of fields from the highscore file
-                int numberOfFields = FileHelper.ReadInt(fs);
-                // Now read that number of object fields and assign them to the corresponding SimpleScore object fields
-                this.ReadFields(fs, numberOfFields);
+                // Read the file version from the highscore file
+                int fileVersion = FileHelper.ReadInt(fs);
+                // Now read the high scores as that version writes them
+                this.ReadFields(fs, fileVersion);
             }
             return this.highScores;
         }

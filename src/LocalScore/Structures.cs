@@ -46,8 +46,8 @@ namespace Yamb.LocalScore
 
                     // The sum in row 14 can exceed 255 (up to 282), so row 14 uses 285 as its
                     // empty marker. Other rows use 255.
-                    bool _255IfNull = (i == 14);
-                    FileHelper.WriteByte(writer, scoreTable[j][i].MyValue.HasValue ? scoreTable[j][i].MyValue.Value : _255IfNull ? 285 : 255, _255IfNull);
+                    bool shorten = (i == 14);
+                    FileHelper.WriteByte(writer, scoreTable[j][i].MyValue.HasValue ? scoreTable[j][i].MyValue.Value : shorten ? 285 : 255, shorten);
 				}
 			}
 		}
@@ -71,11 +71,11 @@ namespace Yamb.LocalScore
                 {
                     for (int j = 0; j < noOfColumns; j++)
                     {
-                        bool _255IfNull = (i == 14);
-                        int scoreByte = FileHelper.ReadByte(reader, _255IfNull);
+                        bool shorten = (i == 14);
+                        int scoreByte = FileHelper.ReadByte(reader, shorten);
                         // Row 14 is null only on 285, so a stored 255 there is a real score. In
                         // other rows, 255 means null.
-                        scoreTable[j][i].MyValue = ((scoreByte == 285 || (scoreByte == 255 && !_255IfNull)) ? (int?)null : (int?)scoreByte);
+                        scoreTable[j][i].MyValue = ((scoreByte == 285 || (scoreByte == 255 && !shorten)) ? (int?)null : (int?)scoreByte);
                     }
                 }
             }

@@ -31,7 +31,7 @@ namespace Yamb.Util
             {
                 using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
                 {
-                    string responseFetchException = null;
+                    string errorMessage = null;
                     int errorCode = 0;
                     if (response.StatusCode == HttpStatusCode.OK)
                     {
@@ -59,12 +59,12 @@ namespace Yamb.Util
                                     nBytesRead = nBytesRead = reader.Read(buffer, 0, buffer.Length);
                                     myStringBuilder.Append(chars, 0, decoder.GetChars(buffer, 0, nBytesRead, chars, 0));
                                 } while (nBytesRead > 0);
-                                responseFetchException = myStringBuilder.ToString();
+                                errorMessage = myStringBuilder.ToString();
                             }
 
-                            if (responseFetchException != null)
+                            if (errorMessage != null)
                             {
-                                throw (new Exception(responseFetchException));
+                                throw (new Exception(errorMessage));
                             }
                             else
                             {
