@@ -24,7 +24,7 @@ namespace Yamb.Dialog
         public AboutDialog()
         {
             InitializeComponent();
-            this.lnkYamb.Text = "http://www.dicegame.example/yamb";
+            this.lnkYamb.Text = Constants.HOMEPAGE;
             this.lblVersion.Text = "Version " + Assembly.GetExecutingAssembly().GetName().Version.ToString();
             this.lblLicencedUser.Visible = false;
             this.lblLicence.Text = "Free copy";
@@ -34,7 +34,7 @@ namespace Yamb.Dialog
 
         private void lnkYamb_Click(object sender, EventArgs e)
         {
-            Process.Start("http://www.dicegame.example/yamb");
+            Process.Start(Constants.HOMEPAGE);
         }
 
         /// <summary>

@@ -207,7 +207,7 @@ namespace Yamb.Dialog
                 MessageBox.Show(Resources.Error_EmptyUsername);
                 return;
             }
-            if (txtUsername.Text.Length > 20)
+            if (txtUsername.Text.Length > Constants.MAX_NAME_LENGTH)
             {
                 MessageBox.Show(Resources.Error_MaxUsernameLength);
                 return;

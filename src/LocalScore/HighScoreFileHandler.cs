@@ -43,9 +43,9 @@ namespace Yamb.LocalScore {
             SingleScoreFileHandler singleScoreFileHandler = new SingleScoreFileHandler();
             singleScoreFileHandler.GameType = Constants.GameType;
             // Delete redundant single scores (if there are more than 100 high scores the list is cut to 100)
-            if (this.highScores.Count > 100) {
-                singleScoreFileHandler.DeleteSingleScore(this.highScores[100]);
-                this.highScores.RemoveAt(100);
+            if (this.highScores.Count > Constants.MAX_LOCAL_HIGH_SCORES) {
+                singleScoreFileHandler.DeleteSingleScore(this.highScores[Constants.MAX_LOCAL_HIGH_SCORES]);
+                this.highScores.RemoveAt(Constants.MAX_LOCAL_HIGH_SCORES);
             }
             // The new score's single-score data is written only while the score stays in the list.
             if (this.highScores.Contains(simpleScore))

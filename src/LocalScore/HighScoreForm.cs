@@ -183,7 +183,7 @@ namespace Yamb.LocalScore {
                     this.mnuPrevPage.Enabled = this.highScoreHandler.PageNumber > 1;
                     // Exactly ten rows is taken to mean a full page, so another page may exist. An
                     // exact multiple of ten therefore still allows one step onto an empty page.
-                    this.mnuNextPage.Enabled = scores.Count == 10;
+                    this.mnuNextPage.Enabled = scores.Count == Constants.HIGH_SCORE_PAGE_SIZE;
                     // The Navigation menu is added again only when the menu bar holds just
                     // Options, so repeated server reloads never add it twice.
                     if (this.mainMenu1.MenuItems.Count == 1) {

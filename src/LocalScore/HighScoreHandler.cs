@@ -52,7 +52,7 @@ namespace Yamb.LocalScore {
         }
 
         protected void ReadFields(Stream reader, int fileVersion) {
-            if (fileVersion == 1) {
+            if (fileVersion == Constants.FILE_VERSION_HIGH_SCORE) {
                 int count = Yamb.Util.FileHelper.ReadInt(reader);
                 for (int i = 0; i < count; i++) {
                     SimpleScore simpleScore = new SimpleScore();
@@ -69,7 +69,7 @@ namespace Yamb.LocalScore {
         }
 
         protected void WriteFields(Stream writer) {
-            Yamb.Util.FileHelper.WriteInt(writer, 1);
+            Yamb.Util.FileHelper.WriteInt(writer, Constants.FILE_VERSION_HIGH_SCORE);
             Yamb.Util.FileHelper.WriteInt(writer, highScores.Count);
             for (int i = 0; i < highScores.Count; i++) {
                 highScores[i].Write(writer);

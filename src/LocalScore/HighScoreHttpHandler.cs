@@ -11,7 +11,7 @@ namespace Yamb.LocalScore {
             HttpWebRequest webRequest = CommunicationHelper.PrepareRequest(
                 myInHighScores > 0 ? Constants.OP_GET_MY_IN_HIGH_SCORES :
                 (myScoresOnly ? Constants.OP_GET_MY_HIGH_SCORES : Constants.OP_GET_HIGH_SCORES), gameType);
-            webRequest.Headers.Add("X-ver", 1.ToString());
+            webRequest.Headers.Add("X-ver", Constants.FILE_VERSION_HIGH_SCORE.ToString());
             webRequest.Headers.Add("X-pl", Constants.PLATFORM);
             webRequest.Headers.Add("X-pg", PageNumber.ToString());
             if (myScoresOnly) {
@@ -44,10 +44,10 @@ namespace Yamb.LocalScore {
         }
 
         public void HandleResponse(Stream responseStream) {
-            ReadFields(responseStream, 1);
+            ReadFields(responseStream, Constants.FILE_VERSION_HIGH_SCORE);
             // calculate page number on which the current's player scores appear
             if (myInHighScores > 0 && highScores.Count > 0) {
-                PageNumber = (highScores[0].No - 1) / 10 + 1;
+                PageNumber = (highScores[0].No - 1) / Constants.HIGH_SCORE_PAGE_SIZE + 1;
                 myInHighScores = 0;
             }
         }

@@ -10,7 +10,7 @@ namespace Yamb.LocalScore {
 
         public override ScoreTable ReadSingleScore(SimpleScore simpleScore) {
             HttpWebRequest webRequest = CommunicationHelper.PrepareRequest(Constants.OP_GET_SINGLE_SCORE, GameType);
-            webRequest.Headers.Add("X-ver", 1.ToString());
+            webRequest.Headers.Add("X-ver", Constants.FILE_VERSION_SINGLE_SCORE.ToString());
             webRequest.Headers.Add("X-pl", Constants.PLATFORM);
             webRequest.Headers.Add("X-id", (simpleScore.ScoreId).ToString());
 
@@ -25,7 +25,7 @@ namespace Yamb.LocalScore {
 
         public override void WriteSingleScore(SimpleScore simpleScore, ScoreTable scoreTable) {
             HttpWebRequest webRequest = CommunicationHelper.PrepareRequest(Constants.OP_SINGLE_SCORE_SUBMIT, GameType);
-            webRequest.Headers.Add("X-ver", 1.ToString());
+            webRequest.Headers.Add("X-ver", Constants.FILE_VERSION_SINGLE_SCORE.ToString());
             webRequest.Headers.Add("X-pl", Constants.PLATFORM);
             Stream requestStream = webRequest.GetRequestStream();
 
@@ -37,7 +37,7 @@ namespace Yamb.LocalScore {
 
         public void HandleResponse(Stream responseStream) {
             if (!isRead) return;
-            readScoreTable = ReadFields(responseStream, 1);
+            readScoreTable = ReadFields(responseStream, Constants.FILE_VERSION_SINGLE_SCORE);
         }
 
         public void CheckCredentials(string username, string password) {

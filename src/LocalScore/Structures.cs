@@ -29,7 +29,7 @@ namespace Yamb.LocalScore
 		public void WriteFields(Stream writer, SimpleScore simpleScore, ScoreTable scoreTable)
 		{
 			// The leading 1 is the format version that ReadFields expects.
-			FileHelper.WriteInt(writer, 1);
+			FileHelper.WriteInt(writer, Constants.FILE_VERSION_SINGLE_SCORE);
 			FileHelper.WriteName(writer, simpleScore.Name);
 			// The password is written only for the HTTP handler, so local files never contain it.
 			if(this is SingleScoreHttpHandler)
@@ -39,14 +39,14 @@ namespace Yamb.LocalScore
 
 			// Version 1
 
-			for(int i=0; i<15; i++)
+			for(int i=0; i<Constants.FIELD_COUNT; i++)
 			{
 				for(int j=0; j<scoreTable.NoOfColumns; j++)
 				{
 
                     // The sum in row 14 can exceed 255 (up to 282), so row 14 uses 285 as its
                     // empty marker. Other rows use 255.
-                    bool shorten = (i == 14);
+                    bool shorten = (i == Constants.FIELD_SUM_DOWN);
                     FileHelper.WriteByte(writer, scoreTable[j][i].MyValue.HasValue ? scoreTable[j][i].MyValue.Value : shorten ? 285 : 255, shorten);
 				}
 			}
@@ -61,17 +61,17 @@ namespace Yamb.LocalScore
 
             // Only version 1 is read. Any other version returns an empty table without reading the
             // stream.
-            if (fileVersion == 1)
+            if (fileVersion == Constants.FILE_VERSION_SINGLE_SCORE)
             {
                 scoreTable.Name = FileHelper.ReadName(reader);
                 int score = FileHelper.ReadInt(reader);
                 DateTime dateTime = FileHelper.ReadDateTime(reader);
 
-                for (int i = 0; i < 15; i++)
+                for (int i = 0; i < Constants.FIELD_COUNT; i++)
                 {
                     for (int j = 0; j < noOfColumns; j++)
                     {
-                        bool shorten = (i == 14);
+                        bool shorten = (i == Constants.FIELD_SUM_DOWN);
                         int scoreByte = FileHelper.ReadByte(reader, shorten);
                         // Row 14 is null only on 285, so a stored 255 there is a real score. In
                         // other rows, 255 means null.
