@@ -69,7 +69,7 @@ namespace Yamb
 			scorePanel = new Panel();
 			scorePanel.Top = 0;
 			scorePanel.Left = 0;
-			scorePanel.Height = 288;
+			scorePanel.Height = Constants.COLUMN_HEIGHT;
 			scorePanel.Width = 240;
 
 			this.BackColor = Color.LightBlue;
@@ -135,7 +135,7 @@ namespace Yamb
 			fakes[4] = new int[] {5,8,12,12,15,24,106,27,7,100,50,62,74,90,276};
 			fakes[5] = new int[] {5,8,12,12,15,24,106,27,7,100,50,62,74,90,276};
 
-			for(int i=0; i<15; i++)
+			for(int i=0; i<Constants.FIELD_COUNT; i++)
 			{
 				for(int j=0; j<Constants.NoOfColumns; j++)
 				{

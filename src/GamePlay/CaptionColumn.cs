@@ -15,9 +15,9 @@ namespace Yamb.GamePlay
                 caption.Tooltip = Constants.ROW_TOOLTIPS[i];
                 // Top steps by the 18-pixel height, stacking captions without gaps; row 3 starts
                 // at 54.
-                caption.Top = i * 18;
-                caption.Height = 18;
-                caption.Width = 15;
+                caption.Top = i * Constants.CELL_HEIGHT;
+                caption.Height = Constants.CELL_HEIGHT;
+                caption.Width = Constants.LEFT_CAPTION_CELL_WIDTH;
                 caption.Font = new Font(FontFamily.GenericSansSerif, 8, FontStyle.Bold);
                 caption.ForeColor = Color.Black;
                 caption.BackColor = Color.Gray;

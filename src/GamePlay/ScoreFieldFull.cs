@@ -7,7 +7,7 @@ namespace Yamb.GamePlay
         public ScoreFieldFull(ScoreColumn parent)
             : base(parent)
         {
-            row = 11;
+            row = Constants.FIELD_FULL;
         }
 
         protected override int GetScore(int[] dicesValues)

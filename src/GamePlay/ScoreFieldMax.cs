@@ -2,7 +2,7 @@ namespace Yamb.GamePlay {
     class ScoreFieldMax : ScoreFieldMiddle {
 
         public ScoreFieldMax(ScoreColumn parent) : base(parent) {
-            this.row = 7;
+            this.row = Constants.FIELD_MAX;
         }
 
         protected override int GetScore(int[] dicesValues) {

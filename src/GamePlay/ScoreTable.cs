@@ -30,7 +30,7 @@ namespace Yamb.GamePlay
 
 		public ScoreTable(int noOfColumns)
 		{
-            Height = 288;
+            Height = Constants.COLUMN_HEIGHT;
 			Width = 240;
 
 			this.noOfColumns = noOfColumns;
@@ -42,8 +42,8 @@ namespace Yamb.GamePlay
 
 			CaptionColumn captionColumn = new CaptionColumn();
 			captionColumn.Left = 0;
-			captionColumn.Width = 15;
-			captionColumn.Height = 288;
+			captionColumn.Width = Constants.LEFT_CAPTION_CELL_WIDTH;
+			captionColumn.Height = Constants.COLUMN_HEIGHT;
 			Controls.Add(captionColumn);
 
 			for(int i=0; i<noOfColumns; i++)
@@ -53,8 +53,8 @@ namespace Yamb.GamePlay
 
 				// Each column is 30 pixels wide, after the 15-pixel caption column. The
 				// percentages panel starts right after the last column.
-				column.Left = i * 30 + 15;
-				column.Width = 30;
+				column.Left = i * Constants.CELL_WIDTH + Constants.LEFT_CAPTION_CELL_WIDTH;
+				column.Width = Constants.CELL_WIDTH;
 
 				Controls.Add(column);
 			}
@@ -64,7 +64,7 @@ namespace Yamb.GamePlay
             pnlPercentages = new Panel();
             Controls.Add(pnlPercentages);
             pnlPercentages.Height = Height;
-            pnlPercentages.Left = noOfColumns * 30 + 15;
+            pnlPercentages.Left = noOfColumns * Constants.CELL_WIDTH + Constants.LEFT_CAPTION_CELL_WIDTH;
 			pnlPercentages.Top = 0;
 
             Font f = new Font(FontFamily.GenericSansSerif, 8.0f, FontStyle.Bold);
@@ -76,7 +76,7 @@ namespace Yamb.GamePlay
             cmdContextMenu.Font = f;
             cmdContextMenu.ForeColor = Color.Black;
             cmdContextMenu.Top = 0;
-            cmdContextMenu.Height = 18;
+            cmdContextMenu.Height = Constants.CELL_HEIGHT;
             cmdContextMenu.Width = 50;
             cmdContextMenu.Click += new EventHandler(cmdContextMenu_Click);
             pnlPercentages.Controls.Add(cmdContextMenu);
@@ -191,10 +191,10 @@ namespace Yamb.GamePlay
                 {
                     // isFilled is true when an empty cell is found. A full column 3 leaves only
                     // MUST_HAND, and a full column 5 leaves only MUST_ASSIGN.
-                    if(j == 3 || j == 5)
+                    if(j == Constants.COLUMN_ASSIGN || j == Constants.COLUMN_HAND)
                     {
                         bool isFilled = false;
-                        for (int i = 0; i < 15; i++)
+                        for (int i = 0; i < Constants.FIELD_COUNT; i++)
                         {
                             if (columns[j][i].Text.Equals(""))
                             {
@@ -204,14 +204,14 @@ namespace Yamb.GamePlay
                         }
                         if (!isFilled)
                         {
-                            if (j == 3)
+                            if (j == Constants.COLUMN_ASSIGN)
                                 mustAssignHand &= MUST_HAND;
-                            else if (j == 5)
+                            else if (j == Constants.COLUMN_HAND)
                                 mustAssignHand &= MUST_ASSIGN;
                         }
                     }
                     else
-				    for(int i=0; i<15; i++)
+				    for(int i=0; i<Constants.FIELD_COUNT; i++)
 						if(columns[j][i].Text.Equals(""))
 							return 0;
                 }
@@ -225,8 +225,8 @@ namespace Yamb.GamePlay
 		/// </summary>
 		public bool CanAssign()
 		{
-			for(int i=0; i<15; i++)
-				if(columns[3][i].Text.Equals(""))
+			for(int i=0; i<Constants.FIELD_COUNT; i++)
+				if(columns[Constants.COLUMN_ASSIGN][i].Text.Equals(""))
 					return true;
 
 			return false;
@@ -241,7 +241,7 @@ namespace Yamb.GamePlay
 			{
 				for(int i=0; i<noOfColumns; i++)
 				{
-					for(int j=0; j<15; j++)
+					for(int j=0; j<Constants.FIELD_COUNT; j++)
 					{
 						if(columns[i][j].Text.Equals(""))
 							return false;

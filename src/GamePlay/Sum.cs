@@ -111,14 +111,14 @@ namespace Yamb.GamePlay
         {
             // This sums the four score fields in rows 10–13 into row 14. The ideal sum 282 is 50 +
             // 68 + 74 + 90, the per-row maxima.
-            row = 14;
+            row = Constants.FIELD_SUM_DOWN;
             IDEAL_SUM = 282;
         }
 
         public override void AddSumField(ScoreOrSumField[] sFields)
         {
             for (int i = 0; i < 4; i++)
-                MyFields.Add((ScoreField)sFields[i + 10]);
+                MyFields.Add((ScoreField)sFields[i + Constants.FIELD_KENT]);
         }
 
         protected override int GetSum()

@@ -5,7 +5,7 @@ using Yamb.Util;
 namespace Yamb.GamePlay {
     class SumFieldMiddle : SumField {
         public SumFieldMiddle(ScoreColumn parent) : base(parent) {
-            this.row = 9;
+            this.row = Constants.FIELD_DIFF;
             IDEAL_SUM = 125;
         }
 
@@ -17,7 +17,7 @@ namespace Yamb.GamePlay {
         public override void AddSumField(ScoreOrSumField[] sFields) {
             for (int i = 0; i < 2; i++) {  // Add the next two "Score Fields" to use in calculating 
                 // the sum
-                MyFields.Add((ScoreField)sFields[i + 7]);
+                MyFields.Add((ScoreField)sFields[i + Constants.FIELD_MAX]);
             }
             MyFields.Add((ScoreField)sFields[0]);
         }

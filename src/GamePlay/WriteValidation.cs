@@ -53,7 +53,7 @@ namespace Yamb.GamePlay
             {
                 return false;
             }
-            if (this.ColumnNo == 3)
+            if (this.ColumnNo == Constants.COLUMN_ASSIGN)
             {
                 if (WriteValidation.Assigning || WriteValidation.Assigned != null || WriteValidation.CanHand)
                 {
@@ -66,11 +66,11 @@ namespace Yamb.GamePlay
                 return false;
             }
 
-            if (columnNo == 1)
+            if (columnNo == Constants.COLUMN_FREE)
             {
                 return true;
             }
-            else if (2 == columnNo)
+            else if (Constants.COLUMN_UP == columnNo)
             {
                 if (field == scoreFields[Constants.FIELD_COUNT_DYNAMIC - 1])
                 {
@@ -83,7 +83,7 @@ namespace Yamb.GamePlay
                 }
                 return scoreFields[i + 1].MyValue.HasValue;
             }
-            else if (4 == columnNo)
+            else if (Constants.COLUMN_MIDDLE == columnNo)
             {
                 if (field == scoreFields[5] || field == scoreFields[6])
                 {
@@ -108,7 +108,7 @@ namespace Yamb.GamePlay
                 }
                 return false;
             }
-            else if (0 == columnNo)
+            else if (Constants.COLUMN_DOWN == columnNo)
             {
                 if (field == scoreFields[0])
                 {
@@ -121,7 +121,7 @@ namespace Yamb.GamePlay
                 }
                 return scoreFields[i - 1].MyValue.HasValue;
             }
-            else if (5 == columnNo)
+            else if (Constants.COLUMN_HAND == columnNo)
             {
                 if (CanHand)
                 {
