@@ -188,8 +188,7 @@ namespace Yamb
             {
                 Directory.CreateDirectory(ScoresPath);
             }
-            urlTutorial = AppPath;
-            urlTutorial = "file://" + urlTutorial + "\\Tutorial\\TutorialForm.html";
+            urlTutorial = "file://" + AppPath + "\\Tutorial\\TutorialForm.html";
         }
 
 

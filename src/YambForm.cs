@@ -385,10 +385,9 @@ namespace Yamb
 				// The same index as above: the last player's table gives the saved and posted
 				// score.
 				ScoreTable scoreTable = scoreTables[nextPlayer-2];
-				int score = scoreTable.Score;
 				SimpleScore simpleScore = new SimpleScore();
 				simpleScore.Name = Constants.Username;
-				simpleScore.Score = score;
+				simpleScore.Score = scoreTable.Score;
 				simpleScore.Date = DateTime.Now;
 				HighScoreFileHandler fileHandler = new HighScoreFileHandler();
 				fileHandler.GameType = Constants.GameType;

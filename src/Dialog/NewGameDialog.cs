@@ -225,8 +225,7 @@ namespace Yamb.Dialog
                     }
                     catch (Exception ex)
                     {
-                        string s = ex.Message;
-                        MessageBox.Show(s, Resources.Error_LoginError_Title, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
+                        MessageBox.Show(ex.Message, Resources.Error_LoginError_Title, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
                         Cursor.Current = Cursors.Default;
                         return;
                     }

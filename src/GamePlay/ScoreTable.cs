@@ -153,7 +153,7 @@ namespace Yamb.GamePlay
             if (mnu != null)
                 mnu.Dispose();
             mnu = new ContextMenu();
-            YambMenu menu = new YambMenu(mnu);
+            new YambMenu(mnu);
             mnu.Show(this, new Point(pnlPercentages.Left, btn.Bottom));
         }
 

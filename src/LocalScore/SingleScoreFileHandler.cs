@@ -10,12 +10,10 @@ namespace Yamb.LocalScore
 	{
         protected string GetFileName(SimpleScore simpleScore)
         {
-            string fileName;
-            fileName = Constants.ScoresPath + "\\s"
+            return Constants.ScoresPath + "\\s"
                     + gameType.Substring(0, 1) + "_"
                     + gameType.Substring(1)
                     + string.Format("{0:yyMMddhhmmss}", simpleScore.Date);
-            return fileName;
         }
 
         public void DeleteSingleScore(SimpleScore simpleScore)
@@ -25,7 +23,7 @@ namespace Yamb.LocalScore
 
         public override void WriteSingleScore(SimpleScore simpleScore, ScoreTable scoreTable)
         {
-            using (FileStream outStream = System.IO.File.Create(GetFileName(simpleScore)))
+            using (FileStream outStream = File.Create(GetFileName(simpleScore)))
             {
                 WriteFields(outStream, simpleScore, scoreTable);
             }

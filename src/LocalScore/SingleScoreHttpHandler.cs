@@ -12,7 +12,7 @@ namespace Yamb.LocalScore {
             HttpWebRequest webRequest = CommunicationHelper.PrepareRequest(Constants.OP_GET_SINGLE_SCORE, GameType);
             webRequest.Headers.Add("X-ver", Constants.FILE_VERSION_SINGLE_SCORE.ToString());
             webRequest.Headers.Add("X-pl", Constants.PLATFORM);
-            webRequest.Headers.Add("X-id", (simpleScore.ScoreId).ToString());
+            webRequest.Headers.Add("X-id", simpleScore.ScoreId.ToString());
 
             Stream requestStream = webRequest.GetRequestStream();
             requestStream.Close();

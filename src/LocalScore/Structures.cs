@@ -75,7 +75,7 @@ namespace Yamb.LocalScore
                         int scoreByte = FileHelper.ReadByte(reader, shorten);
                         // Row 14 is null only on 285, so a stored 255 there is a real score. In
                         // other rows, 255 means null.
-                        scoreTable[j][i].MyValue = ((scoreByte == 285 || (scoreByte == 255 && !shorten)) ? (int?)null : (int?)scoreByte);
+                        scoreTable[j][i].MyValue = ((scoreByte == 285 || (scoreByte == 255 && !shorten)) ? (int?)null : scoreByte);
                     }
                 }
             }

@@ -56,7 +56,7 @@ namespace Yamb.Util
                                 int nBytesRead = 0;
                                 do
                                 {
-                                    nBytesRead = nBytesRead = reader.Read(buffer, 0, buffer.Length);
+                                    nBytesRead = reader.Read(buffer, 0, buffer.Length);
                                     myStringBuilder.Append(chars, 0, decoder.GetChars(buffer, 0, nBytesRead, chars, 0));
                                 } while (nBytesRead > 0);
                                 errorMessage = myStringBuilder.ToString();

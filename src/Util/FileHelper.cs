@@ -28,7 +28,7 @@ namespace Yamb.Util {
             byte[] bytes = new byte[len];
             ReadBytes(stream, bytes);
             Decode(bytes);
-            return encoding.GetString(bytes, 0, len).Trim(); ;
+            return encoding.GetString(bytes, 0, len).Trim();
         }
         public static int ReadInt(Stream stream) {
             byte[] bytes = new byte[lenInt];
@@ -45,7 +45,7 @@ namespace Yamb.Util {
             byte[] bytes = new byte[1];
             stream.Read(bytes, 0, 1);
             Decode(bytes);
-            int returnValue = System.Convert.ToInt32(bytes[0]);
+            int returnValue = bytes[0];
             if (shortened) {
                 returnValue += 30;
                 if (returnValue == 30) {
