@@ -14,7 +14,7 @@ namespace Yamb.LocalScore
         public SingleScoreForm(SimpleScore simpleScore, bool fromServer, string gameType)
         {
             Text = simpleScore.Name + " - " + simpleScore.Score + " - " + string.Format("{0:yyyy-MM-dd}", simpleScore.Date);
-            ClientSize = new System.Drawing.Size(240, 288);
+            ClientSize = new System.Drawing.Size(240, Constants.COLUMN_HEIGHT);
             AutoScroll = true;
 
             SingleScoreHandler handler;
